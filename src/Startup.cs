@@ -858,7 +858,7 @@ public class Startup : MonoBehaviour
             }
             nextPlanetIndicator.updatePosition(nextBody.transform.localPosition.x,
                                                nextBody.transform.localPosition.y,
-                                               nextBody.radius * level.PIXELS_PER_METER);
+                                               nextBody.radius * level.PIXELS_PER_METER, false);
         }
 
         this.newPlanetDue = false;
@@ -960,8 +960,8 @@ public class Startup : MonoBehaviour
             if (hasCollisions) break;
 
             this.applyGravityToNewBody(timeStep);
-            this.projectedPositions[i].x = (float)this.newBody.intermediatePosition.x * level.PIXELS_PER_METER;
-            this.projectedPositions[i].y = (float)this.newBody.intermediatePosition.y * level.PIXELS_PER_METER;
+            this.projectedPositions[i].x = (float)(this.newBody.intermediatePosition.x * level.PIXELS_PER_METER);
+            this.projectedPositions[i].y = (float)(this.newBody.intermediatePosition.y * level.PIXELS_PER_METER);
         }
     }
 
