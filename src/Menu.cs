@@ -63,6 +63,7 @@ public class Menu : MonoBehaviour {
         startButton.OnClick += OnStartButtonClicked;
         startButton.OnDown += OnStartButtonDown;
         startButton.OnRelease += OnStartButtonUp;
+        go_btnOptions.GetComponent<tk2dUIItem>().OnClick += OnOptionsButtonClicked;
 
         
 
@@ -335,6 +336,7 @@ public class Menu : MonoBehaviour {
         logoFlare = go_logo_flare.GetComponent<tk2dSprite>();
 
         go_btnStart = mainmenu.transform.Find("btnStart").gameObject;
+        go_btnOptions = mainmenu.transform.Find("btnOptions").gameObject;
         
 
         Vector2  canvas_dimension  = new Vector2(Camera.main.pixelWidth, Camera.main.pixelHeight);

@@ -88,8 +88,9 @@ namespace UnityEngine {
 			return null;
 		}
 
-		internal static T[] FindObjectsOfType<T>() where T : Component {
-			return GameObject.all.Where(go => go.activeInHierarchy).SelectMany(go => go.components.OfType<T>()).ToArray();
+		/// <summary>The components of that type on active objects, in the order the objects were made.</summary>
+		public static Object[] FindObjectsOfType(Type type) {
+			return GameObject.all.Where(go => go.activeInHierarchy).SelectMany(go => go.components.Where(type.IsInstanceOfType)).ToArray();
 		}
 
 		public static void DontDestroyOnLoad(Object o) {

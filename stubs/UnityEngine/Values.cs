@@ -128,7 +128,7 @@ namespace UnityEngine {
 		public float yMax { get { return y + height; } }
 
 		public bool Contains(Vector2 p) { return p.x >= xMin && p.x < xMax && p.y >= yMin && p.y < yMax; }
-		public override string ToString() { return "(" + x + ", " + y + ", " + width + "x" + height + ")"; }
+		public override string ToString() { return "(" + (x + 0f).ToString("0.#") + ", " + (y + 0f).ToString("0.#") + ", " + width.ToString("0.#") + "x" + height.ToString("0.#") + ")"; }
 	}
 
 	public struct Bounds {

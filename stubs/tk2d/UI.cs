@@ -52,7 +52,7 @@ public static class tk2dUIManager {
 			Rect view = Camera.main.pixelRect;
 			Vector2 world = new Vector2(t.position.x - view.x, t.position.y - view.y);
 			if (t.phase == TouchPhase.Began) {
-				tk2dUIItem item = UnityEngine.Object.FindObjectsOfType<tk2dUIItem>()
+				tk2dUIItem item = UnityEngine.Object.FindObjectsOfType(typeof(tk2dUIItem)).Cast<tk2dUIItem>()
 					.Where(i => i.enabled && i.hit(world)).OrderBy(i => i.transform.position.z).FirstOrDefault();
 				if (item != null) {
 					pressed[t.fingerId] = item;
