@@ -139,7 +139,7 @@ public static class Scenes {
 		moon.AddComponent<Body>();
 		moon.AddComponent<Planet>();
 		sprite("planet", moon, 0, 0, 100, 100, "planetRock");
-		sprite("direction", moon, 0, 0, 100, 100, "direction");
+		sprite("direction", moon, 0, 0, 100, 100, "direction").SetActive(false);
 		Util.setAlpha(sprite("lifespan", moon, 0, 0, 100, 100, "lifespan"), 0);
 
 		GameObject sun = node("SunFab", null, AWAY, AWAY);

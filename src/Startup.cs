@@ -754,7 +754,7 @@ public class Startup : MonoBehaviour
         {
 
             foreach (Touch touch in Input.touches) {
-                if (touch.phase == TouchPhase.Began && aimingLock == -1) {
+                if (touch.phase == TouchPhase.Began && aimingLock == -1 && !DO_NOT_SHOOT) {
                     aimingLock = touch.fingerId;
                     aim(touch.position, true);
                 }
@@ -1388,12 +1388,12 @@ public class Startup : MonoBehaviour
     }
 
     void clampVelocityTowards(Body body, Body blackHole) {
-        float angle = coordsToAngle(body.intermediatePosition.x - blackHole.gameObject.transform.localPosition.x, body.intermediatePosition.y - blackHole.gameObject.transform.localPosition.y, 0, 0);
-        float dist = coordsToDistance(body.intermediatePosition.x - blackHole.gameObject.transform.localPosition.x, body.intermediatePosition.y - blackHole.gameObject.transform.localPosition.y, 0, 0);
+        float angle = coordsToAngle(body.intermediatePosition.x - blackHole.intermediatePosition.x, body.intermediatePosition.y - blackHole.intermediatePosition.y, 0, 0);
+        float dist = coordsToDistance(body.intermediatePosition.x - blackHole.intermediatePosition.x, body.intermediatePosition.y - blackHole.intermediatePosition.y, 0, 0);
         dist *= 0.99f;
         Vector2 go = polarToCartesian2(angle, dist);
-        body.intermediatePosition.x = go.x + blackHole.gameObject.transform.localPosition.x;
-        body.intermediatePosition.y = go.y + blackHole.gameObject.transform.localPosition.y;
+        body.intermediatePosition.x = go.x + blackHole.intermediatePosition.x;
+        body.intermediatePosition.y = go.y + blackHole.intermediatePosition.y;
     }
 
     public float coordsToAngle(float x1, float y1, float x2, float y2)

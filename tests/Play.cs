@@ -2,6 +2,7 @@
 // it, and returns what it printed.
 using System;
 using System.IO;
+using System.Linq;
 using UnityEngine;
 
 static class Play {
@@ -33,6 +34,34 @@ static class Play {
 		Input.touches = new[] { new Touch { position = new Vector2(x, y), phase = phase } };
 		Engine.Frame();
 		Input.touches = new Touch[0];
+	}
+
+	/// <summary>Opens level n's pre-play screen from the level select, with every level open.</summary>
+	public static string level(int n) {
+		string prefs = "";
+		for (int i = 1; i <= 15; i++) prefs += "level" + i + ".stars=3\n";
+		start(prefs);
+		float x = n <= 15 ? 213.3f * ((n - 1) % 5 + 1) : 213.3f * (n - 14);
+		float y = n <= 15 ? 624 - 144 * ((n - 1) / 5) : 192;
+		return run("wait 0.1", "touch 640 352", "touch " + x + " " + y, "wait 0.1");
+	}
+
+	/// <summary>Level n after its Start button, with its first planet waiting to be shot.</summary>
+	public static string startLevel(int n) {
+		return level(n) + run("touch 800 60", "wait 0.1");
+	}
+
+	public static Startup startup() {
+		return (Startup)UnityEngine.Object.FindObjectOfType(typeof(Startup));
+	}
+
+	public static Body[] bodies() {
+		return UnityEngine.Object.FindObjectsOfType(typeof(Body)).Cast<Body>().Where(b => !b.name.EndsWith("Fab")).ToArray();
+	}
+
+	/// <summary>The player's planet that waits to be shot.</summary>
+	public static Body waiting() {
+		return bodies().FirstOrDefault(b => b.isPlayerPlanet && !b.isActive);
 	}
 
 	public static tk2dSprite sprite(string name) {
