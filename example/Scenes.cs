@@ -157,6 +157,6 @@ public static class Scenes {
 		sprite("SurfaceExplosionFab", null, AWAY, AWAY, 100, 100, "surfaceExplosion").AddComponent<SurfaceExplosion>().enabled = false;
 		sprite("Particle.fab", null, AWAY, AWAY, 4, 4, "particle").AddComponent<Particle>().enabled = false;
 		node("Plane", null, AWAY, AWAY, 50).AddComponent<Renderer>().size = new Vector3(10, 0, 10);
-		sprite("text", null, AWAY, AWAY, 1000, 59, "title0");
+		sprite("text", null, AWAY, AWAY, 1000, 59, "title0").AddComponent<SpriteFade>();
 	}
 }
