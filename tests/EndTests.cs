@@ -7,18 +7,14 @@ using Xunit;
 
 public class EndTests {
 
-	static Vector2 at(Body b) {
-		return b.transform.position;
-	}
-
 	/// <summary>Shoots the waiting planet with the given velocity in pixels, as a tap.</summary>
 	static string shoot(Vector2 velocity, string wait) {
-		Vector2 tap = at(Play.waiting()) - velocity;
+		Vector2 tap = Play.at(Play.waiting()) - velocity;
 		return Play.run("touch " + tap.x + " " + tap.y, wait);
 	}
 
 	static Vector2 fromSun() {
-		return at(Play.waiting()) - new Vector2(640, 360);
+		return Play.at(Play.waiting()) - new Vector2(640, 360);
 	}
 
 	/// <summary>Level 1 started from the level select on these saved prefs.</summary>

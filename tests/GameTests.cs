@@ -6,10 +6,6 @@ using Xunit;
 
 public class GameTests {
 
-	static Vector2 at(Body b) {
-		return b.transform.position;
-	}
-
 	[Fact]
 	public void ThePrePlayScreenShowsTheLevelItsRulesAndGoals() {
 		string output = Play.level(1) + Play.run("show");
@@ -35,10 +31,10 @@ public class GameTests {
 		Assert.Single(Play.bodies(), b => b.isSolar);
 		Assert.NotNull(GameObject.Find("btnPause"));
 		Body first = Play.waiting();
-		Vector2 dealt = at(first);
+		Vector2 dealt = Play.at(first);
 		Assert.Equal("directionAny", first.transform.Find("direction").GetComponent<tk2dSprite>().CurrentSprite.name);
 		Play.startLevel(1);
-		Assert.Equal(dealt, at(Play.waiting()));
+		Assert.Equal(dealt, Play.at(Play.waiting()));
 
 		Play.startLevel(2);
 		Assert.Equal("direction", Play.waiting().transform.Find("direction").GetComponent<tk2dSprite>().CurrentSprite.name);
@@ -57,7 +53,7 @@ public class GameTests {
 	public void DraggingAimsWithProjectionDotsAndReleasingShoots() {
 		Play.startLevel(1);
 		Body planet = Play.waiting();
-		Vector2 p = at(planet);
+		Vector2 p = Play.at(planet);
 		Play.frame(p.x, p.y, TouchPhase.Began);
 		Play.frame(p.x + 60, p.y - 60, TouchPhase.Moved);
 		Assert.InRange(GameObject.Find("Projection").transform.childCount, 1, 12);
@@ -67,7 +63,7 @@ public class GameTests {
 		Assert.False(planet.transform.Find("direction").gameObject.activeSelf);
 		Assert.Equal(0, GameObject.Find("Projection").transform.childCount);
 		Assert.Contains("text \"Next planet in 10\"", Play.run("show"));
-		Vector2 moved = at(planet) - p;
+		Vector2 moved = Play.at(planet) - p;
 		Assert.True(moved.x < 0 && moved.y > 0, "the planet flies opposite to the drag");
 		Assert.Equal(3, Play.run("wait 10").Split("sound time_tick").Length - 1);
 	}
@@ -76,7 +72,7 @@ public class GameTests {
 	public void AWrongWayDragOnAClockwiseLevelStillGoesClockwise() {
 		Play.startLevel(2);
 		Body planet = Play.waiting();
-		Vector2 sun = at(Play.bodies().First(b => b.isSolar)), p = at(planet) - sun;
+		Vector2 sun = Play.at(Play.bodies().First(b => b.isSolar)), p = Play.at(planet) - sun;
 		Vector2 counterclockwise = new Vector2(-p.y, p.x) * 0.3f;
 		Vector2 touch = sun + p - counterclockwise;
 		Play.run("drag " + touch.x + " " + touch.y + " " + touch.x + " " + touch.y, "wait 0.5");
@@ -87,18 +83,18 @@ public class GameTests {
 	[Fact]
 	public void PlanetsOrbitCollideAndLeaveTheView() {
 		Play.startLevel(1);
-		Vector2 p = at(Play.waiting());
+		Vector2 p = Play.at(Play.waiting());
 		Body planet = Play.waiting();
 		Play.run("touch " + (p.x - 79) + " " + (p.y + 77));
-		Vector2 a = at(planet);
+		Vector2 a = Play.at(planet);
 		Play.run("wait 1");
-		Vector2 b = at(planet);
+		Vector2 b = Play.at(planet);
 		Play.run("wait 1");
-		Vector2 c = at(planet), ab = b - a, bc = c - b;
+		Vector2 c = Play.at(planet), ab = b - a, bc = c - b;
 		Assert.True(System.Math.Abs(ab.x * bc.y - ab.y * bc.x) > 100, "the path bends");
 
 		Play.startLevel(6);
-		p = at(Play.waiting());
+		p = Play.at(Play.waiting());
 		Assert.Contains("sound planet_explosion", Play.run("touch " + (p.x - 70) + " " + (p.y - 14), "wait 0.5"));
 		Assert.NotNull(GameObject.Find("ExplosionFab(Clone)"));
 		Play.run("wait 4");
@@ -106,7 +102,7 @@ public class GameTests {
 
 		Play.startLevel(1);
 		planet = Play.waiting();
-		p = at(planet);
+		p = Play.at(planet);
 		Assert.Contains("sound solar_explosion", Play.run("touch " + (2 * p.x - 640) + " " + (2 * p.y - 360), "wait 1.5"));
 		Assert.NotNull(GameObject.Find("SurfaceExplosionFab(Clone)"));
 
@@ -125,7 +121,7 @@ public class GameTests {
 		Play.startLevel(15);
 		Play.startup().level.gravitation = 0;
 		Body planet = Play.waiting(), hole = Play.bodies().First(b => b.isBlackHole);
-		Play.run("touch " + at(planet).x + " " + at(planet).y);
+		Play.run("touch " + Play.at(planet).x + " " + Play.at(planet).y);
 		planet._velocity = Vector2.zero;
 		planet._position = hole._position + new Vector2(4.2e9f, -4.2e9f);
 		Play.run("wait 0.1");
@@ -135,22 +131,22 @@ public class GameTests {
 	[Fact]
 	public void TheNextPlanetComesAfterTheLevelsFrequencyAndTheSimulationWaitsForIt() {
 		Play.startLevel(1);
-		Vector2 p = at(Play.waiting());
+		Vector2 p = Play.at(Play.waiting());
 		Body planet = Play.waiting();
 		Play.run("touch " + (p.x - 79) + " " + (p.y + 77));
 		Assert.DoesNotContain("planet_appear", Play.run("wait 9.8"));
 		Assert.Contains("sound planet_appear", Play.run("wait 0.4"));
 		Assert.NotNull(Play.waiting());
-		Vector2 still = at(planet);
+		Vector2 still = Play.at(planet);
 		Play.run("wait 1");
-		Assert.Equal(still, at(planet));
+		Assert.Equal(still, Play.at(planet));
 	}
 
 	[Fact]
 	public void PauseStopsTheGameWithoutShootingAndRetryDealsTheSamePlanet() {
 		Play.startLevel(1);
 		Body planet = Play.waiting();
-		Vector2 dealt = at(planet);
+		Vector2 dealt = Play.at(planet);
 		Play.run("touch 40 680", "wait 0.1");
 		float time = Play.startup().simulationTime;
 		string output = Play.run("wait 0.5", "show");
@@ -162,12 +158,12 @@ public class GameTests {
 		Assert.False(planet.isActive);
 		Play.run("touch " + (dealt.x - 79) + " " + (dealt.y + 77), "wait 0.5");
 		Assert.True(planet.isActive);
-		Assert.InRange((at(planet) - new Vector2(640, 360)).magnitude, 150, 300);
+		Assert.InRange((Play.at(planet) - new Vector2(640, 360)).magnitude, 150, 300);
 
 		Play.run("key Escape", "wait 0.1");
 		Assert.Contains("button \"Retry\"", Play.run("show"));
 		Play.run("touch 200 60", "wait 0.1", "touch 800 60", "wait 0.1");
-		Assert.Equal(dealt, at(Play.waiting()));
+		Assert.Equal(dealt, Play.at(Play.waiting()));
 		Assert.Contains("scene mainmenu", Play.run("key Escape", "wait 0.1"));
 		Play.startLevel(1);
 		Play.run("touch 40 680", "wait 0.1");

@@ -59,6 +59,11 @@ static class Play {
 		return UnityEngine.Object.FindObjectsOfType(typeof(Body)).Cast<Body>().Where(b => !b.name.EndsWith("Fab")).ToArray();
 	}
 
+	/// <summary>Where a body is, in screen pixels.</summary>
+	public static Vector2 at(Body b) {
+		return b.transform.position;
+	}
+
 	/// <summary>The player's planet that waits to be shot.</summary>
 	public static Body waiting() {
 		return bodies().FirstOrDefault(b => b.isPlayerPlanet && !b.isActive);

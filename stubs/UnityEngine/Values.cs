@@ -128,7 +128,8 @@ namespace UnityEngine {
 		public float yMax { get { return y + height; } }
 
 		public bool Contains(Vector2 p) { return p.x >= xMin && p.x < xMax && p.y >= yMin && p.y < yMax; }
-		public override string ToString() { return "(" + (x + 0f).ToString("0.#") + ", " + (y + 0f).ToString("0.#") + ", " + width.ToString("0.#") + "x" + height.ToString("0.#") + ")"; }
+		public override string ToString() { return "(" + round(x) + ", " + round(y) + ", " + round(width) + "x" + round(height) + ")"; }
+		static string round(float f) { return (Math.Round(f, 1) + 0).ToString("0.#"); }
 	}
 
 	public struct Bounds {
