@@ -17,7 +17,6 @@ namespace UnityEngine {
 
 	public static class Application {
 		public static RuntimePlatform platform = RuntimePlatform.WindowsEditor;
-		public static string loadedLevelName;
 
 		/// <summary>Switches scene at the end of the frame.</summary>
 		public static void LoadLevel(string name) { Engine.pendingLevel = name; }
@@ -82,7 +81,6 @@ namespace UnityEngine {
 				if (go.transform.parent == null && !go.keepOnLoad) Object.DestroyImmediate(go);
 			}
 			pendingDestroys.Clear();
-			Application.loadedLevelName = name;
 			Console.WriteLine("scene " + name);
 			scenes[name]();
 		}

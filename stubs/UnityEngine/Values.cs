@@ -12,7 +12,6 @@ namespace UnityEngine {
 		public Vector2(float x, float y) { this.x = x; this.y = y; }
 
 		public static Vector2 zero { get { return new Vector2(0, 0); } }
-		public static Vector2 one { get { return new Vector2(1, 1); } }
 		public float sqrMagnitude { get { return x * x + y * y; } }
 		public float magnitude { get { return (float)Math.Sqrt(sqrMagnitude); } }
 
@@ -169,7 +168,6 @@ namespace UnityEngine {
 		/// <summary>The frame is fixed at 0.02 s, so FixedUpdate runs once a frame.</summary>
 		public static float deltaTime = 0.02f;
 		internal static double now;
-		public static float time { get { return (float)now; } }
 	}
 
 	public static class Screen {
