@@ -323,11 +323,11 @@ void Start () {
 				// Removing shifts the next particle into index i, and the decrement makes the loop
 				// visit it.
 				if (p.transform.localPosition.y > killY) {
-					Object.Destroy(p);
+					Object.Destroy(p.gameObject);
 					particles.Remove (p);
 					--i; //for safety
 				} else if (p.cumulativeTime > killAge) {
-					Object.Destroy(p);
+					Object.Destroy(p.gameObject);
 					particles.Remove (p);
 					--i; //for safety
 				}

@@ -106,7 +106,7 @@ public class GameMenu : MonoBehaviour {
 			Vector3 v2 = rulePlanet.gameObject.transform.localPosition;
 			// Maps the icon's local offset into the panel's scaled space; OnGUI later measures y
 			// from the top by taking height minus this value.
-			rulePositions.Add(new Vector3(v.x+v2.x*scale,v.y-v2.y*scale,-1));
+			rulePositions.Add(new Vector3(v.x+v2.x*scale,v.y+v2.y*scale,-1));
 		}
 		for (int i=0; i<3; i++) {
 			tk2dSprite targetPlanet = rules.transform.Find("targetplanet"+(i+1)).gameObject.GetComponent<tk2dSprite>();
@@ -117,7 +117,7 @@ public class GameMenu : MonoBehaviour {
 			} else {
 				targetPlanet.SetSprite(planetIcons[1]);
 				Vector3 v2 = targetPlanet.gameObject.transform.localPosition;
-				rulePositions.Add(new Vector3(v.x+v2.x*scale,v.y-v2.y*scale,-1));
+				rulePositions.Add(new Vector3(v.x+v2.x*scale,v.y+v2.y*scale,-1));
 			}
 		}
 	}

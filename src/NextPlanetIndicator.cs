@@ -112,11 +112,11 @@ public class NextPlanetIndicator : MonoBehaviour {
         Debug.Log("Hiding!!");
         if (circle != null) {
             iTween.ScaleTo(circle, iTween.Hash("scale", new Vector3(0, 0, 1), "time", 0.3f, "easetype", "easeOutBack"));
-            iTween.ValueTo(gameObject, iTween.Hash("from", new Color(1, 1, 1, 1), "to", new Color(1, 1, 1, 0), "time", 0.6f, "easeInOutExpo", "easeOut", "OnUpdate", "updateAlpha"));
+            iTween.ValueTo(gameObject, iTween.Hash("from", new Color(1, 1, 1, 1), "to", new Color(1, 1, 1, 0), "time", 0.6f, "easetype", "easeInOutExpo", "OnUpdate", "updateAlpha"));
 
         } else if (txt != null) {
             iTween.ScaleTo(gameObject, iTween.Hash("scale", new Vector3(0, 0, 1), "time", 0.3f, "easetype", "easeOutBack"));
-            iTween.ValueTo(gameObject, iTween.Hash("from", new Color(1, 1, 1, 1), "to", new Color(1, 1, 1, 0), "time", 0.6f, "easeInOutExpo", "easeOut", "OnUpdate", "updateAlpha"));
+            iTween.ValueTo(gameObject, iTween.Hash("from", new Color(1, 1, 1, 1), "to", new Color(1, 1, 1, 0), "time", 0.6f, "easetype", "easeInOutExpo", "OnUpdate", "updateAlpha"));
 
         }
     }

@@ -726,13 +726,11 @@ public class Startup : MonoBehaviour
     Dictionary<GameObject, GameObject> arrowDictionary = new Dictionary<GameObject, GameObject>();
     void OnGUI()
     {
-        if (paused) return;
-
         if (Application.platform == RuntimePlatform.Android)
         {
             if (Input.GetKey(KeyCode.Escape))
             {
-                if (Paused)
+                if (paused || menu.activeSelf)
                 {
                     SoundPlayer.play(SoundPlayer.MENU_BACKWARD);
                     Application.LoadLevel("mainmenu");
@@ -744,6 +742,7 @@ public class Startup : MonoBehaviour
                 return;
             }
         }
+        if (paused) return;
             
 
         bool isMobile = false;
@@ -754,7 +753,7 @@ public class Startup : MonoBehaviour
         {
 
             foreach (Touch touch in Input.touches) {
-                if (touch.phase == TouchPhase.Began && aimingLock == -1 && !DO_NOT_SHOOT) {
+                if (touch.phase == TouchPhase.Began && aimingLock == -1 && !DO_NOT_SHOOT && newBody != null) {
                     aimingLock = touch.fingerId;
                     aim(touch.position, true);
                 }
@@ -1344,6 +1343,7 @@ public class Startup : MonoBehaviour
                 arrowObj.transform.localPosition = new Vector3(x, y, 0);
             } else {
                 destroyBody(body, true);
+                --i;
             }
         }
     }
@@ -1485,9 +1485,10 @@ public class Startup : MonoBehaviour
     }
 
     public void applyCollisions() {
+        List<Body> collided = this.detectedCollisions.ConvertAll(i => this.m_Bodies[i]);
         for (int index = 0; index < this.detectedCollisions.Count; index += 2) {
-            Body firstBody = this.m_Bodies[this.detectedCollisions[index]];
-            Body secondBody = this.m_Bodies[this.detectedCollisions[index + 1]];
+            Body firstBody = collided[index];
+            Body secondBody = collided[index + 1];
 
             Vector2 parallelVelocity1 = Vector2.zero;
             Vector2 orthogonalVelocity1 = Vector2.zero;

@@ -22,6 +22,8 @@ public class GameTests {
 		Assert.Equal("iconPlanetRock", Play.sprite("ruleplanet1").CurrentSprite.name);
 		Assert.Equal("iconPlanetGas", Play.sprite("targetplanet1").CurrentSprite.name);
 		Assert.Matches("label \"-\".*\\n.*label \"-\".*\\n.*label \"5\"", output);
+		Assert.Contains("ruleplanet1 (855, 453, 42x42)", output);
+		Assert.Contains("label \"2\" (876, 464, 10x10)", output);
 		Assert.Contains("scene mainmenu", Play.run("touch 200 60", "wait 0.1"));
 	}
 
@@ -164,6 +166,9 @@ public class GameTests {
 		Assert.Contains("button \"Retry\"", Play.run("show"));
 		Play.run("touch 200 60", "wait 0.1", "touch 800 60", "wait 0.1");
 		Assert.Equal(dealt, Play.at(Play.waiting()));
+		Assert.Contains("button \"Resume\"", Play.run("key Escape", "wait 0.1", "show"));
+		Assert.Contains("scene mainmenu", Play.run("key Escape", "wait 0.1"));
+		Play.level(1);
 		Assert.Contains("scene mainmenu", Play.run("key Escape", "wait 0.1"));
 		Play.startLevel(1);
 		Play.run("touch 40 680", "wait 0.1");
