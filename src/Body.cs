@@ -215,11 +215,11 @@ void Start () {
 		if (root == null) {
 			return;
 		}
-		Startup _root = root.GetComponent<Startup> ();
-		if (_root == null) {
+		Startup startup = root.GetComponent<Startup> ();
+		if (startup == null) {
 			return;
 		}
-		_root.m_Bodies.Remove (this);
+		startup.m_Bodies.Remove (this);
 
 	}
 
@@ -231,17 +231,17 @@ void Start () {
 		// Converts radians to degrees and adds 90, e.g. an angle of 0 gives a z rotation of 90
 		// degrees.
 		angle = (angle/(3.14159265f)) * 180f + 90;
-		GameObject surexpodPF = GameObject.Find ("SurfaceExplosionFab");
+		GameObject surfaceExplosionFab = GameObject.Find ("SurfaceExplosionFab");
 		// Clones the scene object SurfaceExplosionFab, parents it to this body and then resets it
 		// to the body's centre.
-		GameObject ser = (GameObject) Object.Instantiate(surexpodPF, new Vector3(0, 0, 0), Quaternion.Euler(0, 0, angle));
-		ser.transform.parent = base.gameObject.transform;
+		GameObject surfaceExplosion = (GameObject) Object.Instantiate(surfaceExplosionFab, new Vector3(0, 0, 0), Quaternion.Euler(0, 0, angle));
+		surfaceExplosion.transform.parent = base.gameObject.transform;
 		// The explosion scale is 58/50 of the body's sprite scale, e.g. scale 2 gives 2.32.
 		float r = 58 * scale;
 		float scale2 = r/50f;
-		ser.transform.localPosition = new Vector3(0, 0, 0);
-		ser.transform.localScale = new Vector3(scale2, scale2, 1);
-		ser.GetComponent<SurfaceExplosion>().enabled = true;
+		surfaceExplosion.transform.localPosition = new Vector3(0, 0, 0);
+		surfaceExplosion.transform.localScale = new Vector3(scale2, scale2, 1);
+		surfaceExplosion.GetComponent<SurfaceExplosion>().enabled = true;
 	}
 
 	/// <summary>

@@ -416,15 +416,15 @@ public class LevelFactory {
         new List<Planet.PlanetType>{Planet.PlanetType.GAS_PLANET}, LevelGoal.GoalType.GOAL_TYPE_NEGATIVE, 1, 0);
       LevelGoal s3 = LevelGoal.custom(
         new List<Planet.PlanetType>{Planet.PlanetType.GAS_PLANET}, LevelGoal.GoalType.GOAL_TYPE_NEGATIVE, 2, 0);
-      LevelGoal gasPlanetP1 = LevelGoal.custom(
+      LevelGoal rockPlanetP1 = LevelGoal.custom(
         new List<Planet.PlanetType>{Planet.PlanetType.ROCK_PLANET}, LevelGoal.GoalType.GOAL_TYPE_POSITIVE, 4, 0);
       
       l.levelGoalSet.oneStarGoals.Add(s3);
-      l.levelGoalSet.oneStarGoals.Add(gasPlanetP1);
+      l.levelGoalSet.oneStarGoals.Add(rockPlanetP1);
       l.levelGoalSet.twoStarGoals.Add(s2);
-      l.levelGoalSet.twoStarGoals.Add(gasPlanetP1);
+      l.levelGoalSet.twoStarGoals.Add(rockPlanetP1);
       l.levelGoalSet.threeStarGoals.Add(s1);
-      l.levelGoalSet.threeStarGoals.Add(gasPlanetP1);
+      l.levelGoalSet.threeStarGoals.Add(rockPlanetP1);
     }
     
     l.windings.Add(Body.Winding.ANY);
@@ -745,9 +745,9 @@ public class LevelFactory {
     l.levelGoalSet = LevelGoalSet.typicalPositiveNegative(LevelGoal.GoalType.GOAL_TYPE_POSITIVE, 7, 5, 3);
     
     var s1goal = LevelGoal.custom(
-      gl(Planet.PlanetType.BLACK_PLANET), LevelGoal.GoalType.GOAL_TYPE_NEGATIVE, 0, 0);
+      planetTypeList(Planet.PlanetType.BLACK_PLANET), LevelGoal.GoalType.GOAL_TYPE_NEGATIVE, 0, 0);
     var s2goal = LevelGoal.custom(
-      gl(Planet.PlanetType.ROCK_PLANET), LevelGoal.GoalType.GOAL_TYPE_POSITIVE, 1, 0);
+      planetTypeList(Planet.PlanetType.ROCK_PLANET), LevelGoal.GoalType.GOAL_TYPE_POSITIVE, 1, 0);
     
     l.levelGoalSet = new LevelGoalSet();
     l.levelGoalSet.oneStarGoals.Add(s1goal);
@@ -798,7 +798,7 @@ public class LevelFactory {
     l.playerPlanetTypes.Add(ROCK_PLANET);
     
     var s1goal = LevelGoal.custom(
-      gl(Planet.PlanetType.ROCK_PLANET), LevelGoal.GoalType.GOAL_TYPE_NEGATIVE, 0, 0);
+      planetTypeList(Planet.PlanetType.ROCK_PLANET), LevelGoal.GoalType.GOAL_TYPE_NEGATIVE, 0, 0);
     
     l.levelGoalSet = new LevelGoalSet();
     l.levelGoalSet.oneStarGoals.Add(s1goal);
@@ -892,7 +892,7 @@ public class LevelFactory {
     l.starsRequired = 40;
     
     l.levelGoalSet = LevelGoalSet.customPositiveNegative(
-      gl(Planet.PlanetType.ROCK_PLANET), LevelGoal.GoalType.GOAL_TYPE_NEGATIVE, 3, 5, 7);
+      planetTypeList(Planet.PlanetType.ROCK_PLANET), LevelGoal.GoalType.GOAL_TYPE_NEGATIVE, 3, 5, 7);
     
     return l;
   }
@@ -914,7 +914,7 @@ public class LevelFactory {
   public void Level18StarInitializer(Startup s) {
   }
   
-  public List<Planet.PlanetType> gl(params Planet.PlanetType[] types) {
+  public List<Planet.PlanetType> planetTypeList(params Planet.PlanetType[] types) {
     List<Planet.PlanetType> l = new List<Planet.PlanetType>();
     foreach (var v in types) l.Add(v);
     return l;

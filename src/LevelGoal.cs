@@ -40,27 +40,27 @@ public class LevelGoal : UnityEngine.Object {
     }
 
     public bool fulfilled(List<Body> planets) {
-        int holeCount = 0;
+        int planetCount = 0;
         for (int i = 0; i < planets.Count; i++) {
             if (!planets[i].isActive) {
                 continue;
             }
             if (planetTypes.IndexOf(planets[i].planetType) > -1) {
-                holeCount++;
+                planetCount++;
             }
         }
         if (goalType == GoalType.GOAL_TYPE_NEGATIVE) {
-            if (holeCount > planetAmount) {
+            if (planetCount > planetAmount) {
                 return false;
             }
             return true;
         } else if (goalType == GoalType.GOAL_TYPE_POSITIVE) {
-            if (holeCount < planetAmount) {
+            if (planetCount < planetAmount) {
                 return false;
             }
             return true;
         } else if (goalType == GoalType.GOAL_TYPE_EXACT) {
-            if (System.Math.Abs(holeCount - planetAmount) > planetAmountRange) {
+            if (System.Math.Abs(planetCount - planetAmount) > planetAmountRange) {
                 return false;
             }
             return true;

@@ -228,10 +228,10 @@ public class Startup : MonoBehaviour
             return;
         }
 
-        var me = new LevelFactory();
+        var factory = new LevelFactory();
         var t = typeof(LevelFactory);
         var m = t.GetMethod("CreateLevel" + nextLevel);
-        Static.level = (Level)m.Invoke(me, new object[] { new Level() });
+        Static.level = (Level)m.Invoke(factory, new object[] { new Level() });
 
         Application.LoadLevel("game");
         SoundPlayer.play(SoundPlayer.LEVEL_SELECTED);
@@ -387,8 +387,8 @@ public class Startup : MonoBehaviour
     /// </summary>
     public void initializePause()
     {
-        GameObject uiRewind = PAUSE.transform.Find("btnPause").gameObject;
-        btnPause = uiRewind.GetComponent<tk2dUIItem>();
+        GameObject pauseObj = PAUSE.transform.Find("btnPause").gameObject;
+        btnPause = pauseObj.GetComponent<tk2dUIItem>();
         PAUSE.transform.localScale = new Vector3(Static.UI_SCALE, Static.UI_SCALE, 1);
         Bounds bounds = Util.getBounds(PAUSE);
         var rect = UnityEngine.Camera.main.pixelRect;
@@ -401,15 +401,15 @@ public class Startup : MonoBehaviour
 
     public void OnPauseDown()
     {
-        var uiRewind = PAUSE.transform.Find("btnPause").gameObject; ;
-        uiRewind.GetComponent<tk2dSprite>().SetSprite("btnPauseDown");
+        var pauseObj = PAUSE.transform.Find("btnPause").gameObject;
+        pauseObj.GetComponent<tk2dSprite>().SetSprite("btnPauseDown");
         DO_NOT_SHOOT = true;
     }
 
     public void OnPauseReleased()
     {
-        var uiRewind = PAUSE.transform.Find("btnPause").gameObject; ;
-        uiRewind.GetComponent<tk2dSprite>().SetSprite("btnPause");
+        var pauseObj = PAUSE.transform.Find("btnPause").gameObject;
+        pauseObj.GetComponent<tk2dSprite>().SetSprite("btnPause");
         DO_NOT_SHOOT = false;
     }
 
@@ -645,7 +645,7 @@ public class Startup : MonoBehaviour
 
 
 
-    public List<Planet.PlanetType> gl(params Planet.PlanetType[] types)
+    public List<Planet.PlanetType> planetTypeList(params Planet.PlanetType[] types)
     {
         var list = new List<Planet.PlanetType>();
         foreach (var t in types)
@@ -909,17 +909,17 @@ public class Startup : MonoBehaviour
             angleMax += 360;
         }
 
-        Vector2 go = (Vector2)this.newBody.gameObject.transform.position;
+        Vector2 bodyPosition = (Vector2)this.newBody.gameObject.transform.position;
         double angle2;
         if (slingshot)
         {
-            double x = stageMouseX - go.x;
-            double y = stageMouseY - go.y;
+            double x = stageMouseX - bodyPosition.x;
+            double y = stageMouseY - bodyPosition.y;
             angle2 = Math.Atan2(-y, -x);
         }
         else
         {
-            angle2 = Util.coordsToAngle(stageMouseX, stageMouseY, go.x, go.y);
+            angle2 = Util.coordsToAngle(stageMouseX, stageMouseY, bodyPosition.x, bodyPosition.y);
         }
         double angleDeg = Util.toDegrees(angle2) - 90;
         for (; angleDeg < 0; angleDeg += 360);
@@ -929,7 +929,7 @@ public class Startup : MonoBehaviour
         // лимитируем, чтобы нельзя было запускать назад к солнцу
         angleDeg = Util.clamp(angleMin, angleMax, angleDeg);
 
-        double dist = Util.coordsToDistance(go.x, go.y, stageMouseX, stageMouseY);
+        double dist = Util.coordsToDistance(bodyPosition.x, bodyPosition.y, stageMouseX, stageMouseY);
         double radianAngleDeg = Util.toRadians(angleDeg + 90);
 
         Vector2 xy = Util.polarToCartesian(radianAngleDeg, dist);
@@ -1391,9 +1391,9 @@ public class Startup : MonoBehaviour
         float angle = coordsToAngle(body.intermediatePosition.x - blackHole.intermediatePosition.x, body.intermediatePosition.y - blackHole.intermediatePosition.y, 0, 0);
         float dist = coordsToDistance(body.intermediatePosition.x - blackHole.intermediatePosition.x, body.intermediatePosition.y - blackHole.intermediatePosition.y, 0, 0);
         dist *= 0.99f;
-        Vector2 go = polarToCartesian2(angle, dist);
-        body.intermediatePosition.x = go.x + blackHole.intermediatePosition.x;
-        body.intermediatePosition.y = go.y + blackHole.intermediatePosition.y;
+        Vector2 offset = polarToCartesian2(angle, dist);
+        body.intermediatePosition.x = offset.x + blackHole.intermediatePosition.x;
+        body.intermediatePosition.y = offset.y + blackHole.intermediatePosition.y;
     }
 
     public float coordsToAngle(float x1, float y1, float x2, float y2)
