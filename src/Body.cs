@@ -230,7 +230,7 @@ void Start () {
 	public void explodeOnSurface(float angle) {
 		// Converts radians to degrees and adds 90, e.g. an angle of 0 gives a z rotation of 90
 		// degrees.
-		angle = (angle/(3.14159265f)) * 180f + 90;
+		angle = (angle/Mathf.PI) * 180f + 90;
 		GameObject surfaceExplosionFab = GameObject.Find ("SurfaceExplosionFab");
 		// Clones the scene object SurfaceExplosionFab, parents it to this body and then resets it
 		// to the body's centre.
@@ -359,7 +359,7 @@ void Start () {
 			GameObject pfab = particleLibrary[i];
 			GameObject go = (GameObject) Object.Instantiate(pfab, new Vector3(0, 0, 0), pfab.transform.rotation);
 			go.transform.parent = _root.transform;
-			Particle pComponent = (Particle) go.GetComponent<Particle>();
+			Particle pComponent = go.GetComponent<Particle>();
 			pComponent.enabled = true;
 			// Position is jittered by up to half emitterSize either way around emitter, and
 			// velocity by up to half spread.

@@ -220,7 +220,7 @@ public class Menu : MonoBehaviour {
             levelName.Commit();
 
             tk2dUIItem tk_btn = go_btn.GetComponent<tk2dUIItem>();
-            tk_btn.enabled = unlocked ? true : false;
+            tk_btn.enabled = unlocked;
             if (unlocked) {
                  
 
@@ -272,7 +272,7 @@ public class Menu : MonoBehaviour {
                 go_levelNumber.SetActive(false);
 
                 tk2dTextMesh tm = go_levelRequirement.gameObject.GetComponent<tk2dTextMesh>();
-                tm.text = (int)totalStars + "/" + requiredPoints;
+                tm.text = totalStars + "/" + requiredPoints;
                 tm.Commit();
                 
                 

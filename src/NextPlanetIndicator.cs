@@ -69,7 +69,7 @@ public class NextPlanetIndicator : MonoBehaviour {
                 circle.SetActive(false);
             }
             endGame.SetActive(true);
-            txt = (endGame);
+            txt = endGame;
         } else {
             endGame.SetActive(false);
             int index = up ? (left ? 1 : 2) : (left ? 0 : 3);

@@ -77,7 +77,7 @@ public class Startup : MonoBehaviour
     public void initialize()
     {
         /* iPAD FIX */
-        float ratio = Math.Min(1000f / (float)UnityEngine.Camera.main.pixelWidth, 1000f /(float)UnityEngine.Camera.main.pixelHeight);
+        float ratio = Math.Min(1000f / UnityEngine.Camera.main.pixelWidth, 1000f /UnityEngine.Camera.main.pixelHeight);
         level.PIXELS_PER_METER /= ratio;
 
         this.initializePause();
@@ -104,7 +104,7 @@ public class Startup : MonoBehaviour
         endGameMenu = gameObject.transform.Find("RESULT").gameObject;
 
         float originalResultWidth = 1033.98f;
-        float resultResizeRatio = ((float)UnityEngine.Camera.main.pixelWidth) / originalResultWidth;
+        float resultResizeRatio = UnityEngine.Camera.main.pixelWidth / originalResultWidth;
         endGameMenu.transform.localScale = new Vector3(resultResizeRatio, resultResizeRatio, 1);
 
         GameObject retryObj = endGameMenu.transform.Find("btnRetry").gameObject;
@@ -167,7 +167,7 @@ public class Startup : MonoBehaviour
     public void OnRetryClicked()
     {
         /* iPAD FIX */
-        float ratio = Math.Min(1000f / (float)UnityEngine.Camera.main.pixelWidth, 1000f /(float)UnityEngine.Camera.main.pixelHeight);
+        float ratio = Math.Min(1000f / UnityEngine.Camera.main.pixelWidth, 1000f /UnityEngine.Camera.main.pixelHeight);
         level.PIXELS_PER_METER *= ratio;
 
         Application.LoadLevel("game");
@@ -542,14 +542,14 @@ public class Startup : MonoBehaviour
         iTween.ValueTo(this.gameObject, iTween.Hash(
                 "from", rulesMenu.transform.Find("background").gameObject.GetComponent<tk2dSlicedSprite>().color,
                 "to", new Color(0.75f, 0.75f, 0.75f, 0.75f),
-                "time", (float)(0.5),
+                "time", 0.5f,
                 "easetype", "easeOutExpo",
 				"OnUpdate", "updateShowBgMenuColor"));
 
         iTween.ValueTo(this.gameObject, iTween.Hash(
                 "from", new Color(1f, 1f, 1f, 0f),
                 "to", new Color(1f, 1f, 1f, 1f),
-                "time", (float)(0.5),
+                "time", 0.5f,
                 "easetype", "easeOutExpo",
 				"OnUpdate", "updateShowTextMenuColor"));
     }
@@ -560,7 +560,7 @@ public class Startup : MonoBehaviour
         iTween.ValueTo(this.gameObject, iTween.Hash(
                 "from", rulesMenu.transform.Find("background").gameObject.GetComponent<tk2dSlicedSprite>().color,
                 "to", new Color(0.75f, 0.75f, 0.75f, 0f),
-                "time", (float)(1),
+                "time", 1f,
                 "easetype", "easeOutExpo",
 				"OnUpdate", "updateHideMenuColor"));
     }
@@ -810,7 +810,7 @@ public class Startup : MonoBehaviour
 
         for (int i = 0; i < this.projectedPositions.Length; ++i) {
             if (this.projectedPositions[i].x == 0 && this.projectedPositions[i].y == 0) continue;
-            Vector3 pos = (Vector3)this.projectedPositions[i];
+            Vector3 pos = this.projectedPositions[i];
 
             GameObject projectionDot = (GameObject)Instantiate(_projectionDot, new Vector3(0, 0, 0), _projectionDot.transform.rotation);
             projectionDot.transform.parent = _projectionLayer.transform;
@@ -876,7 +876,7 @@ public class Startup : MonoBehaviour
     /// <param name="stageMouseY">Stage mouse y.</param>
     Vector2 calculateClamped(double stageMouseX, double stageMouseY, bool slingshot = false)
     {
-        float angle = (float)Math.Atan2((double)newBody.Position.y, (double)newBody.Position.x);
+        float angle = (float)Math.Atan2(newBody.Position.y, newBody.Position.x);
         float angleMiddle = angle / (float)Math.PI * 180 - 90;
         for (; angleMiddle < 0; angleMiddle += 360);
         
@@ -1313,7 +1313,7 @@ public class Startup : MonoBehaviour
                     arrowDictionary[body.gameObject] = arrowObj;
                 }
 
-                Util.setAlpha(arrowObj, overflowgeneric / (float)level.gracePixels * (float)0.8 + (-0.1f + UnityEngine.Random.value * 0.2f));
+                Util.setAlpha(arrowObj, overflowgeneric / level.gracePixels * 0.8f + (-0.1f + UnityEngine.Random.value * 0.2f));
                 float scale = 0.5f + overflowgeneric / gracePixels * 1.5f;
                 arrowObj.transform.localScale = new Vector3(scale, scale, 1);
 
@@ -1666,14 +1666,14 @@ public class Startup : MonoBehaviour
                 iTween.ValueTo(body.gameObject, iTween.Hash(
                 "from", 1f,
                 "to", 5f,
-                "time", (float)(1),
+                "time", 1f,
                 "easetype", "easeOutExpo",
                     "OnUpdate", "updateScale"
                 ));
                 iTween.ValueTo(body.gameObject, iTween.Hash(
                 "from", 1f,
                 "to", 0f,
-                "time", (float)(1),
+                "time", 1f,
                 "easetype", "easeOutExpo",
                     "OnUpdate", "updateLifeSpanAlpha"
                 ));
@@ -1687,7 +1687,7 @@ public class Startup : MonoBehaviour
         iTween.ValueTo(this.gameObject, iTween.Hash(
                "from", 0f,
                "to", 1f,
-               "time", (float)(1),
+               "time", 1f,
                "OnUpdate", "fadeInEndGameMenu"
            ));
         int oldResult = PlayerPrefs.GetInt("level" + level.levelNumber + ".stars", 0);
@@ -1740,13 +1740,13 @@ public class Startup : MonoBehaviour
                 filledStar.transform.localPosition = new Vector3(0, 0, -1);
                 filledStar.GetComponent<tk2dSprite>().SetSprite("star");
                 iTween.ScaleFrom(filledStar, iTween.Hash("scale", new Vector3(4, 4, 1),
-                    "time", (float)(0.8),
+                    "time", 0.8f,
                     "easetype", "easeInExpo"
                 ));
                 iTween.ValueTo(this.gameObject, iTween.Hash(
                     "from", 0f,
                     "to", 1f,
-                    "time", (float)(0.8),
+                    "time", 0.8f,
                     "easetype", "easeInExpo",
                         "OnUpdate", "updateAlpha" + starString,
                         "oncomplete", "playStar",
